@@ -8,22 +8,24 @@ using Cydafen_Android_ClassDLL;
 
 public class JsonAnalysis : MonoBehaviour
 {
+    //服务器地址
+    public static string server = "http://203.0.113.10:8080";
     //全景漫画
-    const string panoramic_image = "http://203.0.113.10:8080/DemoProject/artic/getNewOverViewArtic.do";
+    string panoramic_image = server + "/DemoProject/artic/getNewOverViewArtic.do";
     //全景视频
-    const string panoramic_video = "http://203.0.113.10:8080/DemoProject/artic/getNewVideoArtic.do";
+    string panoramic_video = server + "/DemoProject/artic/getNewVideoArtic.do";
     //主页解析地址
-    const string homePage = "http://203.0.113.10:8080/DemoProject/dynamic/getOverDynamicInfo.do";
+    string homePage = server + "/DemoProject/dynamic/getOverDynamicInfo.do";
     //我的关注
-    const string myFocus = "http://203.0.113.10:8080/DemoProject/follow/getMyFollowWiki.do";
+    string myFocus = server + "/DemoProject/follow/getMyFollowWiki.do";
     //我的收藏
-    const string myFavorites = "http://203.0.113.10:8080/DemoProject/artic/getCollectArtic.do";
+    string myFavorites = server + "/DemoProject/artic/getCollectArtic.do";
     //所有频道
-    const string allWiki = "http://203.0.113.10:8080/DemoProject/wiki/getAllWiki.do";
+    string allWiki = server + "/DemoProject/wiki/getAllWiki.do";
     //根据wiki获取词条
-    const string articByWiki = "http://203.0.113.10:8080/DemoProject/artic/getArticByWiki.do";
+    string articByWiki = server + "/DemoProject/artic/getArticByWiki.do";
     //我的创作
-    const string my = "http://203.0.113.10:8080/DemoProject/artic/getUserCreateArticsByEnclosure.do";
+    string my = server + "/DemoProject/artic/getUserCreateArticsByEnclosure.do";
 
     public static AssetLoadEnum Pattern = AssetLoadEnum.HomePage;
 
@@ -349,7 +351,7 @@ public class JsonAnalysis : MonoBehaviour
             {
                 switchPatt.ThreeLevelMenu_Switch(new GameObject(PublicVariableStorage.threeNumberIndex.ToString()).transform);
             }
-            PublicVariableStorage.assetBundle.Unload(true);
+            PublicVariableStorage.assetBundle?.Unload(true);
             print("---------------------------------->" + PublicVariableStorage.threeNumberIndex);
             //根据缓存值，刷新selectItem脚本的缓存值
             switchPatt.load(PublicVariableStorage.threeNumberIndex.ToString());
