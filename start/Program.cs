@@ -87,7 +87,7 @@ public class Scene
         StringBuilder screen = new StringBuilder();
         screen.AppendLine("message: " + json.MessageText.text);
         screen.AppendLine("menus: first=" + menus.firstLevelMenu.text + " second=" + menus.twoLevelMenu.text + " page=" + menus.threeLevelMenu.text
-            + " left=" + menus.leftMenu.text + " right=" + menus.rightMenu.text);
+            + " (item selector: " + menus.selectItemPage + ") left=" + menus.leftMenu.text + " right=" + menus.rightMenu.text);
         screen.AppendLine("channels: " + string.Join(" / ", Channels));
         screen.AppendLine("page numbers: " + string.Join(" ", json.pageNumber.numbers.Select(t => t.text)));
         screen.AppendLine("items:");
