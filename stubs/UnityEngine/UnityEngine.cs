@@ -136,7 +136,7 @@ namespace UnityEngine
             return prefs.TryGetValue(key, out value) ? value : string.Empty;
         }
 
-        public static void DeleteAll() { File.Delete(file); }
+        public static void DeleteAll() { if (File.Exists(file)) File.Delete(file); }
     }
 
     public class AssetBundle
