@@ -65,6 +65,7 @@ public class JobTests : IClassFixture<DemoServerFixture>
     public void MyCollectionShowsTheUsersCollection()
     {
         Shows(Load(AssetLoadEnum.MyCollection, "1"), "故宫", "西湖");
+        Assert.Equal("没有东西！", Load(AssetLoadEnum.MyCollection, "3").json.MessageText.text);
     }
 
     [Fact]

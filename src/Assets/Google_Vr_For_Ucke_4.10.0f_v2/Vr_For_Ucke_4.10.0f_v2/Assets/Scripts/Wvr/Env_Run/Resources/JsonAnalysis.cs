@@ -452,6 +452,11 @@ public class JsonAnalysis : MonoBehaviour
             {
 
                 JsonData json = JsonMapper.ToObject(www.text);
+                if (json["msg"].ToString().Trim() == "无数据")
+                {
+                    NodataMessageManager();
+                    yield break;
+                }
 
                 int totalCount = json["data"].Count;
 
