@@ -717,8 +717,6 @@ public class JsonAnalysis : MonoBehaviour
             print(json["msg"]);
             if (json["msg"].ToString().Trim() != "无数据")
             {
-                int i = json["data"]["articList"].Count;
-
                 if (allWikiJsonData != null)
                 { 
                     print("清除成功");   
