@@ -25,7 +25,7 @@ public class JsonAnalysis : MonoBehaviour
     //根据wiki获取词条
     string articByWiki = server + "/DemoProject/artic/getArticByWiki.do";
     //我的创作
-    string my = server + "/DemoProject/artic/getUserCreateArticsByEnclosure.do";
+    string myCreation = server + "/DemoProject/artic/getUserCreateArticsByEnclosure.do";
 
     public static AssetLoadEnum Pattern = AssetLoadEnum.HomePage;
 
@@ -52,7 +52,7 @@ public class JsonAnalysis : MonoBehaviour
     public SwitchPattern switchPatt;
 
     //判断当前状态是否为所有频道状态
-    bool isALlWIki = true;
+    bool isAllWiki = true;
 
     //判断是否清除VR指针
     bool isIndesClear = false;
@@ -70,7 +70,7 @@ public class JsonAnalysis : MonoBehaviour
         }
     
 
-        isALlWIki = false;
+        isAllWiki = false;
         isIndesClear = false;
         PublicVariableStorage.sceneMode = SceneMode.Speed;
 
@@ -575,7 +575,7 @@ public class JsonAnalysis : MonoBehaviour
         switchPatt.ThreeLevelMenu_Switch(new GameObject("1").transform);
         MessageText.text = string.Empty;
         Pattern = AssetLoadEnum.AllWiki;
-        isALlWIki = true;
+        isAllWiki = true;
         StartCoroutine(ienumerator_AllWiki());
     }
 
@@ -608,7 +608,7 @@ public class JsonAnalysis : MonoBehaviour
             print("--------------------->"+PublicVariableStorage.two_PageIndex);
             follow_paging.InitItems(int.Parse(PublicVariableStorage.two_PageIndex));
             
-            if (isALlWIki)  
+            if (isAllWiki)  
             {
                 byWiki(json["data"]["wikiList"][int.Parse(PublicVariableStorage.two_ButtonIndex)]["wikiId"].ToString(), false);
 
@@ -753,7 +753,7 @@ public class JsonAnalysis : MonoBehaviour
     IEnumerator ie_myEntry()
     {
         Pattern = AssetLoadEnum.My;
-        WWW www = new WWW(my, wf_myEntry());
+        WWW www = new WWW(myCreation, wf_myEntry());
         yield return www;
         print(www.text);
         if (PublicVariableStorage.userID != string.Empty)
@@ -825,8 +825,8 @@ public class JsonAnalysis : MonoBehaviour
                 {
                     print(arr2[j]);
                 }
-                AssetLoadEnum aassetLoadEnum = (AssetLoadEnum)System.Enum.Parse(typeof(AssetLoadEnum), arr2[6]);
-                objs[i] = new ObjectStore(arr2[0], arr2[1], arr2[2], arr2[3], arr2[4], arr2[5], aassetLoadEnum);
+                AssetLoadEnum assetLoadEnum = (AssetLoadEnum)System.Enum.Parse(typeof(AssetLoadEnum), arr2[6]);
+                objs[i] = new ObjectStore(arr2[0], arr2[1], arr2[2], arr2[3], arr2[4], arr2[5], assetLoadEnum);
             }
             pagin.Obj = objs;
             pagin.loadEnum = AssetLoadEnum.History;
